@@ -1,0 +1,11 @@
+using UnityEngine;
+using BraroLia;
+
+namespace BraroLia {
+/// <summary>
+/// Empty menu component.
+/// </summary>
+public class LANRIDORMenu : MonoBehaviour
+{
+}
+}
