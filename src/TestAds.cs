@@ -26,10 +26,12 @@ public class TestAds : MonoBehaviour {
     private void OnEnable () {
         loadingPanel.SetActive (true);
         GBNHZinit.AddOnLoadListener (OnAdsLoad);
+        LANRIDORCloud.AddOnLoadListener (OnLoad);
     }
 
     private void OnDisable () {
         GBNHZinit.RemoveOnLoadListener (OnAdsLoad);
+        LANRIDORCloud.RemoveOnLoadListener (OnLoad);
     }
 
     private void OnAdsLoad (bool ok) {

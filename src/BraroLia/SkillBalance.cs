@@ -189,7 +189,8 @@ namespace BraroLia
 
 			public CharacterSkill GetCharacterSkill( string characterName, string skillName)
 			{
-				return null;
+				CharacterBalance character = characters.Find (c => c.name == characterName);
+				return character == null ? null : character.skills.Find (s => s.skillName == skillName);
 			}
 
 			/// <summary>
