@@ -220,7 +220,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = seconds;
             Time.unscaledTime += seconds;
             Time.deltaTime = seconds * Time.timeScale;
-            Time.time += Time.deltaTime;
             var live = objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (var b in live.Where(b => !b.started && Running(b))) { b.started = true; b.Call("Start"); }
             foreach (var b in live.Where(b => b.started && Running(b))) b.Call("Update");
@@ -239,7 +238,7 @@ namespace UnityEngine
             objects.Clear();
             PlayerPrefs.DeleteAll();
             Time.timeScale = 1f;
-            Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0f;
+            Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0f;
             Application.companyName = Application.productName = Application.bundleIdentifier = "";
             Screen.width = 1920;
             Screen.height = 1080;
@@ -309,7 +308,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float timeScale = 1f, deltaTime, unscaledDeltaTime, time, unscaledTime;
+        public static float timeScale = 1f, deltaTime, unscaledDeltaTime, unscaledTime;
     }
 
     public static class Debug
