@@ -1,5 +1,5 @@
 // The engine's part for the first screen: builds its objects with their fields set, as the scene
-// file would, under an inactive root that Open wakes. The skills shop stays closed until opened.
+// file would, under an inactive root that the caller activates. The skills shop stays closed until opened.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -11,7 +11,6 @@ using BraroLia.LANRIDORShop.SkillsShop;
 public class FirstScreen
 {
     public GameObject root, loadingPanel, shopRoot;
-    public LANRIDORCloud cloud;
     public LANRIDORSkillsShop shop;
     public LANRIDORCharacterSlot characterSlot;
     public LANRIDORSkillSlot[] skillSlots;
@@ -21,7 +20,7 @@ public class FirstScreen
         root = Child(null, "Scene");
         root.SetActive(false);
         Child(root, "Variables", typeof(LANRIDORVariables));
-        cloud = Child(root, "Cloud", typeof(LANRIDORCloud)).GetComponent<LANRIDORCloud>();
+        var cloud = Child(root, "Cloud", typeof(LANRIDORCloud)).GetComponent<LANRIDORCloud>();
         cloud.cloudUrl = cloudUrl;
         Child(root, "GBNHZinit", typeof(GBNHZinit)).GetComponent<GBNHZinit>().urlPolicy = "https://publisher11.example/privacy-policy";
         loadingPanel = Child(root, "LoadingPanel");

@@ -24,7 +24,7 @@ public class LANRIDORFlurry
 
     public void pSetEventKeyVal(string key, string value)
     {
-        FlurryAnalytics.LogEvent(key, new Dictionary<string, string> { { key, value } });
+        pSetEventNameKeyVal(key, key, value);
     }
 
     public void pSetEventNameKeyVal(string eventName, string key, string value)
