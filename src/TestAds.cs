@@ -37,7 +37,9 @@ public class TestAds : MonoBehaviour {
     private void OnAdsLoad (bool ok) {
         charText.text += ok ? "Загружены данные по Crosspromo и Youtube\n" : "Не загружены данные по Crosspromo и Youtube\n";
         adsLoaded = true;
-        loadingPanel.SetActive (false);
+        if (balanceLoaded) {
+            loadingPanel.SetActive (false);
+        }
     }
 
     /// <summary>

@@ -210,7 +210,7 @@ public class ShopTests : EngineTest
 
         for (int i = 0; i < 4; i++)
             shop.NextPage();
-        Assert.Equal("000111", Window(shop));
+        Assert.Equal("000110", Window(shop));
         Assert.True(shop.buttonPrev.activeSelf);
         Assert.False(shop.buttonNext.activeSelf);
 

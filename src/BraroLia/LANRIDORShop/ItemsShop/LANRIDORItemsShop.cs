@@ -57,12 +57,12 @@ namespace BraroLia.LANRIDORShop.ItemsShop
 		{
 			buttonPrev.SetActive ( pageIndex > 0 );
 			buttonNext.SetActive ( pageIndex < pagesTotal - 1 );
+			PlayerPrefs.SetInt( "itemsShopPageIndex", pageIndex );
 
 			for(int i = 0; i < slotCountTotal; i++ )
 			{
-				// Show re-enables hidden slots inside the window, even ones Start turned off for
-				// lacking an item.
-				items [i].gameObject.SetActive ( i >= pageIndex && i < pageIndex + slotCountOnScene );
+				// Only slots inside the window that hold an item are shown.
+				items [i].gameObject.SetActive ( i >= pageIndex && i < pageIndex + slotCountOnScene && i < LANRIDORShopBalance.Instance.items.Count );
 			}
 
 			LANRIDOREventManager.TriggerEvent ( LANRIDOREvent.UPDATE_GUI );
