@@ -51,8 +51,8 @@ public class LANRIDORCloud : MonoBehaviour
             if (id == balanceBookId)
             {
                 LANRIDORShopBalance.Instance.InitItemsBalance(ReadSheet<ItemBalanceSerialized>(id, "items"));
-                LANRIDORShopBalance.Instance.InitSkillsBalnce(ReadTable<int>(id, "skills"));
-                LANRIDORShopBalance.Instance.InitCharactersBalnce(ReadTable<int>(id, "characters"));
+                LANRIDORShopBalance.Instance.InitSkillsBalance(ReadTable<int>(id, "skills"));
+                LANRIDORShopBalance.Instance.InitCharactersBalance(ReadTable<int>(id, "characters"));
                 LANRIDOREventManager.TriggerEvent(LANRIDOREvent.CLOUD_LOADED);
             }
 

@@ -167,7 +167,7 @@ namespace BraroLia
 				}
 			}
 
-			public void InitSkillsBalnce( SheetTable<int> balance )
+			public void InitSkillsBalance( SheetTable<int> balance )
 			{
 				skills = new List<SkillBalance>();
 				foreach (string rowName in balance.rowNames)
@@ -176,7 +176,7 @@ namespace BraroLia
 				}
 			}
 
-			public void InitCharactersBalnce( SheetTable<int> balance )
+			public void InitCharactersBalance( SheetTable<int> balance )
 			{
 				characters = new List<CharacterBalance>();
 				foreach (string rowName in balance.rowNames)
