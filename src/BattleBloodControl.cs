@@ -33,11 +33,11 @@ public class BattleBloodControl : MonoBehaviour
             char1 = MainManager.Instance.glInfo.player1Character;
             char2 = MainManager.Instance.glInfo.player2Character;
 
-            var bloodes = FindObjectsOfType<BloodControl>();
+            var bloods = FindObjectsOfType<BloodControl>();
 
             // First throws if no BloodControl's fighter id matches the character prefab's id.
-            blood1 = bloodes.First(p => p.GetComponent<FighterManager>().idFighterModel == char1.characterPrefab.GetComponent<FighterManager>().idFighterModel);
-            blood2 = bloodes.First(p => p.GetComponent<FighterManager>().idFighterModel == char2.characterPrefab.GetComponent<FighterManager>().idFighterModel);
+            blood1 = bloods.First(p => p.GetComponent<FighterManager>().idFighterModel == char1.characterPrefab.GetComponent<FighterManager>().idFighterModel);
+            blood2 = bloods.First(p => p.GetComponent<FighterManager>().idFighterModel == char2.characterPrefab.GetComponent<FighterManager>().idFighterModel);
 
             twoFramesDelay--;
         }

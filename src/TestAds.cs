@@ -43,20 +43,20 @@ public class TestAds : MonoBehaviour {
     }
 
     /// <summary>
-    /// Ids other than bookId are ignored. When succsess is false, the text reports that the data
+    /// Ids other than bookId are ignored. When success is false, the text reports that the data
     /// came from the local file.
     /// </summary>
-    private void OnLoad (string id, bool succsess) {
+    private void OnLoad (string id, bool success) {
         if (id == bookId) {
             var characters = LANRIDORCloud.ReadSheet<CharInfo> (bookId, "characters");
 
             if (characters != null) {
-                charText.text += succsess ? "Облако доступно\nЗагружены данные из <b>облака</b>\n" : "<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n";
+                charText.text += success ? "Облако доступно\nЗагружены данные из <b>облака</b>\n" : "<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n";
                 for (int i = 0; i < characters.Length; i++) {
                     charText.text += i + " - " + characters[i].name + " (" + characters[i].age + ") <color=red>" + characters[i].health + "</color>\n";
                 }
             } else {
-                charText.text += succsess ? "Облако доступно\nДанных нет\n" : "<color=red>Облако недоступно</color>\nДанных в файле нет\n";
+                charText.text += success ? "Облако доступно\nДанных нет\n" : "<color=red>Облако недоступно</color>\nДанных в файле нет\n";
             }
 
             balanceLoaded = true;
