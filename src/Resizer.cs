@@ -3,10 +3,10 @@ using UnityEngine;
 public class Resizer : MonoBehaviour {
 
 	public GameObject[] btn;
-	private Vector3[] vbtn;
+	private Vector3[] startPositions;
 	public float w = 4f, h = 3f;
-	private float k = 1.0f;
-	private float cw, ch, ck;
+	private float designAspect = 1.0f;
+	private float screenWidth, screenHeight, screenAspect;
 	
 
 	/// <summary>
@@ -14,14 +14,14 @@ public class Resizer : MonoBehaviour {
 	/// 16:9 screen, x = 3 becomes 4.
 	/// </summary>
 	public void ResizeGUI () {
-		k = w/h;
+		designAspect = w/h;
 
-		cw = Screen.width;
-		ch = Screen.height;
-		ck = cw/ ch;
+		screenWidth = Screen.width;
+		screenHeight = Screen.height;
+		screenAspect = screenWidth/ screenHeight;
 
 		for (int i = 0; i < btn.Length; i++) {
-			btn [i].transform.position = new Vector3 (vbtn [i].x * ck / k, vbtn [i].y, vbtn [i].z);
+			btn [i].transform.position = new Vector3 (startPositions [i].x * screenAspect / designAspect, startPositions [i].y, startPositions [i].z);
 		}
 	}
 	
@@ -30,9 +30,9 @@ public class Resizer : MonoBehaviour {
 	/// compounding.
 	/// </summary>
 	public void Awake() {
-		vbtn = new Vector3[btn.Length];
+		startPositions = new Vector3[btn.Length];
 		for (int i = 0; i < btn.Length; i++) {
-			vbtn [i] = btn [i].transform.position;
+			startPositions [i] = btn [i].transform.position;
 		}
 		ResizeGUI ();
 	}
