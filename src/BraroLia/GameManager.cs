@@ -151,7 +151,7 @@ namespace BraroLia
 			scoresOnCurrentLevel=0;
 			if(FindObjectsOfType<GBNHZinit>().Length==0) Instantiate(gbnhzzInitPrefab);
 			// Sound plays only when "sound" is exactly 1; a missing key means silent.
-			cameraAudioListener.enabled = PlayerPrefs.GetInt ("sound") == 1 ? true : false;
+			cameraAudioListener.enabled = PlayerPrefs.GetInt ("sound") == 1;
 		}
 	}
 }

@@ -39,7 +39,7 @@ namespace BraroLia
 				titleText.TextKey = character.name;
 				costText.text = character.cost.ToString ();
 
-				isBought = PlayerPrefs.GetInt (character.varHasCharacter) == 0 ? false : true;
+				isBought = PlayerPrefs.GetInt (character.varHasCharacter) != 0;
 				buttonBuyItem.SetActive (!isBought);
 
 				// "currentViewId" is the character selected for play, which is not the one being

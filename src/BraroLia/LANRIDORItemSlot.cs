@@ -39,7 +39,7 @@ namespace BraroLia
 					// melee == 1 shows "MELEE".
 					descriptionText.TextKey = item.melee != 1 ? "DISTANCE+" + item.varItemDistance : "MELEE";
 
-					isBought = PlayerPrefs.GetInt (item.varHasItem) == 0 ? false : true;
+					isBought = PlayerPrefs.GetInt (item.varHasItem) != 0;
 					buttonBuyItem.SetActive (!isBought);
 				}
 

@@ -100,7 +100,7 @@ namespace BraroLia
 			{
 				this.skills = new List<CharacterSkill>();
 				this.name = characterName;
-				this.onStart = data ["onStart"] == 0 ? false : true;
+				this.onStart = data ["onStart"] != 0;
 				this.cost = data ["cost"];
 			  
 				varHasCharacter = "HAS " + name;
