@@ -7,11 +7,6 @@ public class LanguageItem : MonoBehaviour
     public Languages language;
     public Image icon;
 
-    public LanguageItem()
-    {
-
-    }
-
     /// <summary>
     /// Both the icon and the language come from the caller; icon must be assigned in the prefab or
     /// this throws.

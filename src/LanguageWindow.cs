@@ -13,11 +13,6 @@ public class LanguageWindow : MonoBehaviour
     [SerializeField]
     private GameObject itemPrefab;
 
-    public LanguageWindow()
-    {
-
-    }
-
     void Start()
     {
         foreach(var lang in LANRIDORLocalization.Instance.languages)
@@ -49,8 +44,7 @@ public class LanguageWindow : MonoBehaviour
 
     public void OnItemClick(GameObject obj)
     {
-        var _item = obj.GetComponent<LanguageItem>();
-        LANRIDORLocalization.Instance.ChangeLanguage(_item.language);
+        LANRIDORLocalization.Instance.ChangeLanguage(obj.GetComponent<LanguageItem>().language);
         // Hides the picker after switching.
         this.gameObject.SetActive(false);
     }
