@@ -138,7 +138,7 @@ public class RateAs : MonoBehaviour {
         }
         // This compares the raw company name case-sensitively, so only the exact "ValnoNix" takes
         // the Amazon branch.
-        if (Application.companyName != "ValnoNix" && Application.companyName != "ValnoNix")
+        if (Application.companyName != "ValnoNix")
         {
             // 0 to 3 stars open a mail draft to support with the score; 4 or 5 stars open the
             // store page.

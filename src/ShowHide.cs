@@ -4,7 +4,6 @@ public class ShowHide : MonoBehaviour {
 public GameObject[] menu;
 public GameObject[] btns;
 public bool b = false;
-int i = 0;
 	
 
 	/// <summary>

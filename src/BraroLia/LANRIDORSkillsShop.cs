@@ -83,7 +83,7 @@ namespace BraroLia
 			public void Show()
 			{
 				// The Next button only appears when opened from build scene 0.
-				btnNext.SetActive(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 0);
+				btnNext.SetActive(SceneManager.GetActiveScene().buildIndex == 0);
 
 				int currentCharacter = (int)LANRIDORVariables.Instance.GetVariable ( varCurrentCharacter );
 				// The stored index must be in range for the characters list.
