@@ -167,7 +167,7 @@ public class BtnUrl : MonoBehaviour {
 // Game Url
 	public void OpenGameURL ()
 	{
-        string urlPrefix = "";
+        string storeUrl = "";
 
         // This opens the publisher's developer listing. quasato, melvevan and unlisted companies
         // get an empty string here.
@@ -179,140 +179,140 @@ public class BtnUrl : MonoBehaviour {
 	// valnonix appears only in the store switches, so its policy button always opens GBNHZinit's
 	// value.
 	case "valnonix":
-			urlPrefix = "http://www.amazon.com/s/ref=bl_sr_mobile-apps?_encoding=UTF8&field-brandtextbin=Publisher%2033&node=2350149011";
+			storeUrl = "http://www.amazon.com/s/ref=bl_sr_mobile-apps?_encoding=UTF8&field-brandtextbin=Publisher%2033&node=2350149011";
 		break;
 
 		case "dorsatix":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher01";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher01";
 		break;
 
 		case "sydavel":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher02";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher02";
 		break;
 
 		case "fenvivo":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher03";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher03";
 		break;
 
 		case "zendevex":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher04";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher04";
 		break;
 
 		case "valdatix":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher05";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher05";
 		break;
 
 		case "briberio":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher06";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher06";
 		break;
 
 		case "galravo":
-				urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher07";
+				storeUrl = "https://play.google.com/store/apps/developer?id=Publisher07";
 			break;
 			case "quasato":
-				urlPrefix = "";
+				storeUrl = "";
 			break;
 
 		case "talnedex":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher09";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher09";
 		break;
 
 		case "evvenor":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher10";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher10";
 		break;
 
 		case "lanridor":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher11";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher11";
 		break;
 
 		case "calrolor":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher12";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher12";
 		break;
 
 		case "dralevan":
-				urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher13";
+				storeUrl = "https://play.google.com/store/apps/developer?id=Publisher13";
 			break;
 
 		case "melvevan":
-			urlPrefix = "";
+			storeUrl = "";
 		break;
 
 		case "melleto":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher15";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher15";
 		break;
 
 		case "talnelor":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher16";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher16";
 		break;
 		
 		case "galnonor":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher17";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher17";
 		break;
 
 		case "lannovex":
-		urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher18";
+		storeUrl = "https://play.google.com/store/apps/developer?id=Publisher18";
 			break;
 			
 		case "fensazo":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher19";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher19";
 		break;
 
 		case "branonex":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher20";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher20";
 		break;
 
 			    case "zenvidex":
-                urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher21";
+                storeUrl = "https://play.google.com/store/apps/developer?id=Publisher21";
 				break;
 
 		case "torsavia":
-			urlPrefix = "https://play.google.com/store/apps/dev?id=1000000000000000022";
+			storeUrl = "https://play.google.com/store/apps/dev?id=1000000000000000022";
 		break;
 		
 		case "norrotec":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher23";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher23";
 		break;
 		
 		case "dalbevex":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher24";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher24";
 		break;
 
 		case "valreza":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher25";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher25";
 		break;
 
 		case "calmevex":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher26";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher26";
 		break;
 
 		case "obbeza":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher27";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher27";
 		break;
 		
 		case "ixsaro":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher28";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher28";
 		break;
 
 		case "torrovik":
-			urlPrefix = "https://play.google.com/store/apps/developer?id=Publisher29";
+			storeUrl = "https://play.google.com/store/apps/developer?id=Publisher29";
 		break;
 
 		case "branotor":
-			urlPrefix = "https://play.google.com/store/apps/dev?id=1000000000000000030";
+			storeUrl = "https://play.google.com/store/apps/dev?id=1000000000000000030";
 		break;
 
 		        // These two companies point to an iOS App Store search instead of Google Play.
 		        case "britevel":
-                urlPrefix = "https://search.itunes.apple.com/WebObjects/MZContentLink.woa/wa/link?mt=8&path=apps%2fpublisher31";
+                storeUrl = "https://search.itunes.apple.com/WebObjects/MZContentLink.woa/wa/link?mt=8&path=apps%2fpublisher31";
                 break;
 
 		        case "valdelor":
-                urlPrefix = "https://search.itunes.apple.com/WebObjects/MZContentLink.woa/wa/link?mt=8&path=apps%2fpublisher32";
+                storeUrl = "https://search.itunes.apple.com/WebObjects/MZContentLink.woa/wa/link?mt=8&path=apps%2fpublisher32";
         break;
 			
 			
 			default:
-                urlPrefix = "";
+                storeUrl = "";
 				break;	
 		}
         }
@@ -324,16 +324,16 @@ public class BtnUrl : MonoBehaviour {
             {		
 
                 case "valnonix":	
-                    urlPrefix = "http://www.amazon.com/gp/mas/dl/android?p="+Application.bundleIdentifier;
+                    storeUrl = "http://www.amazon.com/gp/mas/dl/android?p="+Application.bundleIdentifier;
                     break;
 
                 default:
-                    urlPrefix = "market://details?id="+Application.bundleIdentifier;
+                    storeUrl = "market://details?id="+Application.bundleIdentifier;
                     break;
             }
 
         }
 
-        Application.OpenURL (urlPrefix);
+        Application.OpenURL (storeUrl);
   	}
 }
