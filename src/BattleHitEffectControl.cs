@@ -48,28 +48,28 @@ public class BattleHitEffectControl : MonoBehaviour
 
         if(hit1 != null && hit2 != null)
         {
-            int n1 = Mathf.FloorToInt(char1.currentLifePoints);
-            int n2 = Mathf.FloorToInt(char2.currentLifePoints);
+            int hp1 = Mathf.FloorToInt(char1.currentLifePoints);
+            int hp2 = Mathf.FloorToInt(char2.currentLifePoints);
 
             // Returning to full life, as at a new round, resets the baseline so the next drop
             // still registers.
-            if(n1 == Mathf.FloorToInt(char1.lifePoints))
-                prevHp1 = n1;
+            if(hp1 == Mathf.FloorToInt(char1.lifePoints))
+                prevHp1 = hp1;
             
-            if(n2 == Mathf.FloorToInt(char2.lifePoints))
-                prevHp2 = n2;
+            if(hp2 == Mathf.FloorToInt(char2.lifePoints))
+                prevHp2 = hp2;
 
             // Compares floored values: a drop from 50.9 to 50.2 fires nothing, while 50.2 to 49.9
             // fires.
-            if(prevHp1 > n1)
+            if(prevHp1 > hp1)
             {
-                prevHp1 = n1;
+                prevHp1 = hp1;
                 hit1.RefreshStars(1f);
             }
 
-            if(prevHp2 > n2)
+            if(prevHp2 > hp2)
             {
-                prevHp2 = n2;
+                prevHp2 = hp2;
                 hit2.RefreshStars(1f);
             }
         }
