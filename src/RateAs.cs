@@ -32,9 +32,7 @@ public class RateAs : MonoBehaviour {
 	/// </summary>
 	string GetEmail (){
 
-		string result = "";
-
-		result = Application.companyName;
+		string result = Application.companyName;
 		result = result.ToLower().Trim();
 
 		switch(result)
